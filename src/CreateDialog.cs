@@ -509,7 +509,7 @@ public class CreateDialog : MonoBehaviour
             {
                 //update agent dialog with the option selected
                 //note this options should come after the options to be cached
-                pre_loaded_state.Find("Agentdialog").gameObject.GetComponentInChildren<Text>().text = state.utterance;
+                pre_loaded_state.Find("Agentdialog").gameObject.GetComponentInChildren<Text>(true).text = state.utterance;
             }
         }
 
