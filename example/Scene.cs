@@ -24,8 +24,9 @@ public static class Scene
         info.SetActive(false);
 
         GameObject dialog = Make("Dialog", null);
-        CreateDialog create = dialog.AddComponent<CreateDialog>();
+        // the functions script first: its Start saves base_url before CreateDialog's Start posts the cache
         dialog.AddComponent(typeof(CreateDialog).Assembly.GetType(player.Setting("functions", "functions"), true));
+        CreateDialog create = dialog.AddComponent<CreateDialog>();
         dialog.AddComponent<WebGLFunctions>();
         create.loadDialogFromFile = true;
         create.ParentEnabledObject = links.transform;
@@ -48,6 +49,18 @@ public static class Scene
         MakeButton(controls.transform, "Clear", "Clear dialog").onClick.AddPersistentCall(create, "ClearDialog");
         MakeButton(controls.transform, "ClearLinks", "Clear links").onClick.AddPersistentCall(links.transform.Find("buttons").GetComponent<ClearChildren>(), "ClearAll");
         MakeButton(controls.transform, "Quit", "Quit").onClick.AddPersistentCall(quitter, "quitApplication");
+
+        GameObject screen = Make("LoginScreen", null);
+        GameObject login = Make("Login", screen.transform);
+        inputUsername user = login.AddComponent<inputUsername>();
+        user.error_text = Label(login.transform, "Error", "Error: that ID is not known.");
+        user.screen = screen;
+        Make("ID", login.transform).AddComponent<WebGLNativeInputField>();
+        user.stayLoggedIn = Make("StayLoggedIn", login.transform).AddComponent<Toggle>();
+        Label(user.stayLoggedIn.transform, "Label", "Stay logged in");
+        user.stayLoggedIn.onValueChanged.AddPersistentCall(user, "toggleOneTimeLogin");
+        MakeButton(login.transform, "LogIn", "Log in").onClick.AddPersistentCall(user, "SaveUsername");
+        MakeButton(login.transform, "SaveID", "Save ID").onClick.AddPersistentCall(user, "SaveAuntID");
     }
 
     static GameObject Make(string name, Transform parent)
