@@ -1,6 +1,10 @@
 // The start: builds in code the scene and prefabs that the engine would load, with their Inspector
 // values and wiring, then hands over to the text player.
 using System;
+using CrazyMinnow.SALSA;
+using Crosstales.RTVoice;
+using Crosstales.RTVoice.Model;
+using Crosstales.RTVoice.Tool;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,6 +65,44 @@ public static class Scene
         user.stayLoggedIn.onValueChanged.AddPersistentCall(user, "toggleOneTimeLogin");
         MakeButton(login.transform, "LogIn", "Log in").onClick.AddPersistentCall(user, "SaveUsername");
         MakeButton(login.transform, "SaveID", "Save ID").onClick.AddPersistentCall(user, "SaveAuntID");
+
+        GameObject female = Character("Female");
+        GameObject male = Character("Male");
+        male.SetActive(false);
+        create.AgentDialogue = female.GetComponent<Salsa3D>();
+        create.audio_source = female.GetComponent<AudioSource>();
+        create.speech_component = Make("Speech", null).AddComponent<SpeakDialog>();
+        create.speech_component.Source = create.audio_source;
+
+        GameObject characters = Make("Characters", null);
+        CharacterSelecter selecter = characters.AddComponent<CharacterSelecter>();
+        selecter.femaleCharacter = female;
+        selecter.maleCharacter = male;
+        selecter.dialogEngine = create;
+        selecter.speakDialog = create.speech_component;
+        Dropdown voices = Make("Voices", characters.transform).AddComponent<Dropdown>();
+        foreach (Voice voice in Speaker.Voices)
+        {
+            voices.options.Add(new Dropdown.OptionData { text = voice.Name });
+        }
+        voices.onValueChanged.AddPersistentCall(selecter, "LoadNewCharacter", voices);
+        foreach (string expression in new[] { "Smile", "Frown", "Sympathy", "BigSmile" })
+        {
+            MakeButton(characters.transform, expression, expression).onClick.AddPersistentCall(female.GetComponent<CustomExpression>(), expression, 1f);
+        }
+        playClip clip = characters.AddComponent<playClip>();
+        clip.evieAudio = create.audio_source;
+        MakeButton(characters.transform, "PlayClip", "Play Aunt1").onClick.AddPersistentCall(clip, "PlayAudioClip", "Aunt1");
+    }
+
+    static GameObject Character(string name)
+    {
+        GameObject character = Make(name, null);
+        character.AddComponent<Salsa3D>();
+        character.AddComponent<AudioSource>();
+        character.AddComponent<RandomEyes3D>();
+        character.AddComponent<CustomExpression>();
+        return character;
     }
 
     static GameObject Make(string name, Transform parent)

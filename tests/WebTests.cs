@@ -124,4 +124,17 @@ public class WebTests : IDisposable
             Assert.Contains("state=re_q, response=Yes", Saved);
         }
     }
+
+    [Fact]
+    public void LineFromAnMp3OnTheServerPlaysAndMovesOn()
+    {
+        Directory.CreateDirectory(Path.Combine(folder, "audio"));
+        File.Copy(Path.Combine(Play.Root, "tests", "data", "a1.MP3"), Path.Combine(folder, "audio", "a1.MP3"));
+        string table = Play.Table("Start,a1,Hello,,,", "a1,end,Online line,,,", "end,end,Bye,,,");
+        using (Play play = new Play("CreateDialog.loadDialogFromFile=false", "CreateDialog.CombinedDialogcsvFile=" + table, "CreateDialog.useOnlineAudio=true", "CreateDialog.ScenarioAudioDirectory=" + url + "/audio"))
+        {
+            Assert.Contains("AudioSource Female plays a1", play.Click("Dialog/Start"));
+            Assert.Contains("Dialog/end [Button] Bye", play.Do("wait 1.5"));
+        }
+    }
 }

@@ -120,9 +120,10 @@ namespace UnityEngine
 
         void Settle()
         {
-            for (int i = 0; (i < 2 || SceneManager.Busy) && i < 5000 && !Application.quitting; i++)
+            for (int i = 0, quiet = 0; quiet < 2 && i < 5000 && !Application.quitting; i++)
             {
                 SceneManager.Frame();
+                quiet = SceneManager.Busy ? 0 : quiet + 1;
                 Thread.Sleep(2);
             }
         }
