@@ -66,8 +66,10 @@ public static class Scene
         MakeButton(login.transform, "LogIn", "Log in").onClick.AddPersistentCall(user, "SaveUsername");
         MakeButton(login.transform, "SaveID", "Save ID").onClick.AddPersistentCall(user, "SaveAuntID");
 
-        GameObject female = Character("Female");
-        GameObject male = Character("Male");
+        Transform focus = Make("Focus", null).transform;
+        focus.position = new Vector3(0, 1.6f, 2);
+        GameObject female = Character("Female", focus);
+        GameObject male = Character("Male", focus);
         male.SetActive(false);
         create.AgentDialogue = female.GetComponent<Salsa3D>();
         create.audio_source = female.GetComponent<AudioSource>();
@@ -93,11 +95,27 @@ public static class Scene
         playClip clip = characters.AddComponent<playClip>();
         clip.evieAudio = create.audio_source;
         MakeButton(characters.transform, "PlayClip", "Play Aunt1").onClick.AddPersistentCall(clip, "PlayAudioClip", "Aunt1");
+
+        GameObject wheel = Make("Wheel", null);
+        wheel.AddComponent<Rigidbody>();
+        ExampleWheelController controller = wheel.AddComponent<ExampleWheelController>();
+        controller.acceleration = 50;
+        controller.motionVectorRenderer = wheel.AddComponent<Renderer>();
+
+        GameObject mesh = Make("Mesh", null);
+        mesh.AddComponent<MeshFilter>();
+        mesh.AddComponent<SaveMesh>();
     }
 
-    static GameObject Character(string name)
+    static GameObject Character(string name, Transform focus)
     {
         GameObject character = Make(name, null);
+        Transform bone = character.transform;
+        foreach (string part in new[] { "Hips", "Spine", "Spine1", "Spine2", "Neck", "Head" })
+        {
+            bone = Make("mixamorig:" + part, bone).transform;
+        }
+        character.AddComponent<AgentFocus>().agentFocus = focus;
         character.AddComponent<Salsa3D>();
         character.AddComponent<AudioSource>();
         character.AddComponent<RandomEyes3D>();
