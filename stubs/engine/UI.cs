@@ -103,6 +103,16 @@ namespace UnityEngine.UI
         {
             selected = this;
         }
+
+        // sets a value and, when it changed, fires the widget's event as the engine does
+        protected static void Change<T>(ref T field, T value, UnityEvent<T> changed)
+        {
+            if (!Equals(field, value))
+            {
+                field = value;
+                changed.Invoke(value);
+            }
+        }
     }
 
     public class Button : Selectable
@@ -129,14 +139,7 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn != value)
-                {
-                    m_IsOn = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { Change(ref m_IsOn, value, onValueChanged); }
         }
     }
 
@@ -149,14 +152,7 @@ namespace UnityEngine.UI
         public float value
         {
             get { return m_Value; }
-            set
-            {
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { Change(ref m_Value, value, onValueChanged); }
         }
     }
 
@@ -176,14 +172,7 @@ namespace UnityEngine.UI
         public int value
         {
             get { return m_Value; }
-            set
-            {
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
+            set { Change(ref m_Value, value, onValueChanged); }
         }
 
         public void ClearOptions()
