@@ -34,7 +34,7 @@ namespace UnityEngine
             return values.TryGetValue(key, out string v) && v[0] == kind ? v.Substring(2) : null;
         }
 
-        public static void Save()
+        static void Save()
         {
             if (file != null)
             {
@@ -130,10 +130,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         UpArrow,
-        DownArrow,
-        LeftArrow,
-        RightArrow,
-        Space
+        DownArrow
     }
 
     // keys are held by the text player's key command
@@ -249,11 +246,6 @@ namespace UnityEngine
         public void SetFloat(int nameID, float value)
         {
             floats[nameID] = value;
-        }
-
-        public float GetFloat(int nameID)
-        {
-            return floats.TryGetValue(nameID, out float v) ? v : 0;
         }
 
         public override string ToString()

@@ -43,11 +43,6 @@ namespace UnityEngine
             get { return request.downloadHandler.text; }
         }
 
-        public string error
-        {
-            get { return request.error; }
-        }
-
         public void Dispose()
         {
         }
@@ -120,7 +115,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         internal bool done
         {
@@ -147,12 +141,11 @@ namespace UnityEngine.Networking
                     HttpResponseMessage response = form == null
                         ? await client.GetAsync(url)
                         : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
-                    responseCode = (long)response.StatusCode;
                     body = await response.Content.ReadAsByteArrayAsync();
-                    if (responseCode >= 400)
+                    if ((int)response.StatusCode >= 400)
                     {
                         isHttpError = true;
-                        error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                        error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                     }
                 }
                 downloadHandler.Received(body, url);

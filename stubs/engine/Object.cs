@@ -116,14 +116,10 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
-            return SceneManager.StartCoroutine(this, routine);
+            SceneManager.StartCoroutine(this, routine);
         }
-    }
-
-    public sealed class Coroutine
-    {
     }
 
     public sealed class GameObject : Object
@@ -148,11 +144,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
 
         public bool activeSelf
         {

@@ -118,11 +118,9 @@ namespace UnityEngine.SceneManagement
             return Time.frameCount >= r.readyFrame;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator body)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
-            Routine r = new Routine { owner = owner, body = body };
-            Step(r);
-            return new Coroutine();
+            Step(new Routine { owner = owner, body = body });
         }
 
         static void Step(Routine r)
@@ -244,12 +242,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void Destroy(Object obj)
         {
-            if (obj is Component c)
-            {
-                c.gameObject.components.Remove(c);
-                c.destroyed = true;
-            }
-            else if (obj is GameObject g && !doomed.Contains(g))
+            if (obj is GameObject g && !doomed.Contains(g))
             {
                 doomed.Add(g);
             }

@@ -52,10 +52,7 @@ public static class Server
         }
         else if (path.EndsWith(".php"))
         {
-            lock (knownIds)
-            {
-                File.AppendAllText(saveFile, string.Join(", ", form.AllKeys.Select(k => k + "=" + form[k])) + "\n");
-            }
+            File.AppendAllText(saveFile, string.Join(", ", form.AllKeys.Select(k => k + "=" + form[k])) + "\n");
             reply = Encoding.UTF8.GetBytes("saved");
         }
         else if (File.Exists(Path.Combine(folder, path)))
