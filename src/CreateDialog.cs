@@ -123,7 +123,7 @@ public class CreateDialog : MonoBehaviour
         bool multi = false;
         bool select = false;
 
-        var lines = csvFile.text.Split("\r"[0]);
+        var lines = csvFile.text.Split(csvFile.text.Contains("\r") ? '\r' : '\n');
         var i = 0; //line counter
         var headerLine = lines[0].Split(","[0]);  //first parth of the lines (turn id, state, utterance, meaning, style, action)
         foreach (var line in lines)
@@ -146,7 +146,7 @@ public class CreateDialog : MonoBehaviour
 
                         if (len > 0 && values[j][0] == '\"' && values[j][len - 1] != '\"')
                         {
-                            while (j < values.Length && values[j][len - 1] != '\"')
+                            while (j + 1 < values.Length && (len == 0 || values[j][len - 1] != '\"'))
                             {
                                 j++;
                                 str += "," + values[j];
@@ -442,7 +442,8 @@ public class CreateDialog : MonoBehaviour
         //note all post variable names must have the same
         //on the php side
         form.AddField("username", PlayerPrefs.GetString("username"));
-        form.AddField("cache", PlayerPrefs.GetString("cachedResponses"));
+        string cache = PlayerPrefs.GetString("cachedResponses");
+        form.AddField("cache", cache);
 
         using (UnityWebRequest www = UnityWebRequest.Post(createURL, form))
         {
@@ -454,7 +455,9 @@ public class CreateDialog : MonoBehaviour
             }
             else
             {
-                PlayerPrefs.SetString("cachedResponses", "");
+                //keep what was cached while the request was on its way
+                string cached = PlayerPrefs.GetString("cachedResponses");
+                PlayerPrefs.SetString("cachedResponses", cached.StartsWith(cache) ? cached.Substring(cache.Length) : cached);
             }
         }
     }
@@ -533,6 +536,8 @@ public class CreateDialog : MonoBehaviour
 
     private void CompleteStateActions(ref csvRow state)
     {
+        //a next state set here holds for this turn only, not for the row
+        state = state.Copy();
         var actions = state.actions;
         var currntState = state.currentState;
         if (actions.Length > 0)
@@ -546,7 +551,7 @@ public class CreateDialog : MonoBehaviour
             {
                 var action_method = actions_el.Split(':');
                 var action_name = action_method[0].Trim();
-                var action_value = action_method[1].Trim();
+                var action_value = action_method.Length > 1 ? action_method[1].Trim() : "";
 
 
                 //call a function from another script
@@ -743,7 +748,7 @@ public class CreateDialog : MonoBehaviour
                 if (cacheResponses)
                 {
                     string response = PlayerPrefs.GetString("cachedResponses");
-                    string unique_response = "[dialogfile::" + CombinedDialogcsvFile.name + ",,state::"+ state.currentState.Trim() + ",,response::" + state.utterance + ",,time::" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "]";
+                    string unique_response = "[dialogfile::" + (CombinedDialogcsvFile ? CombinedDialogcsvFile : AgentcsvFile).name + ",,state::"+ state.currentState.Trim() + ",,response::" + state.utterance + ",,time::" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "]";
                     PlayerPrefs.SetString("cachedResponses", response + unique_response);
                 }
             }
@@ -784,6 +789,11 @@ public class CreateDialog : MonoBehaviour
         public bool player;
         public bool multi;
         public bool select;
+
+        public csvRow Copy()
+        {
+            return (csvRow)MemberwiseClone();
+        }
     }
 
 }

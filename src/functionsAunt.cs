@@ -28,11 +28,14 @@ public class functionsAunt : MonoBehaviour
             if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
                 // Yielding on the WWW holds Start until the download ends, and the whole response
-                // body becomes the username.
+                // body becomes the username unless the request failed.
                 using (WWW www = new WWW(baseURL + "/getEvieSession.php"))
                 {
                     yield return www;
-                    PlayerPrefs.SetString("username", www.text);
+                    if (string.IsNullOrEmpty(www.error))
+                    {
+                        PlayerPrefs.SetString("username", www.text);
+                    }
                 }
             }
         }

@@ -30,7 +30,10 @@ public class functionsEvie : MonoBehaviour
                 using (WWW www = new WWW(baseURL +"/getEvieSession.php"))
                 {
                     yield return www;
-                    PlayerPrefs.SetString("username", www.text);
+                    if (string.IsNullOrEmpty(www.error))
+                    {
+                        PlayerPrefs.SetString("username", www.text);
+                    }
                 }
             }
         }

@@ -21,10 +21,10 @@ public class ActionTests
             "a1,a2,Two,,,if(visited&Morning):a3;if(visited&missing):a2;disableobject:Info;set:flag",
             "a2,end,Not reached,,,",
             "a3,a4,Three,,,\"createlink:[starturl]http://localhost/page[endurl]Open page;createlink:[starturl]file:///tmp/other[endurl]Other\"",
-            "a4,a5,Four,,,deletelink:a3;clear:flag",
+            "a4,a5,Four,,,deletelink:a3;clear:flag;",
             "a5,a6,Five,,,\"createlink:[starturl]http://localhost/x[endurl]X;set:gone\"",
             "a6,a7,Six,,,deletelink:all;clear:all",
-            "a7,end,Seven,,,func_FindDay:null;changestate:x",
+            "a7,end,Seven,,,func_FindDay:null;changestate",
             "end,end,Bye,,,");
         using (Play play = Load(table))
         {

@@ -29,6 +29,12 @@ public class DialogTests
         {
             Assert.Contains("Dialog/Start [Button] Combined table", play.Output);
         }
+        string lf = Path.GetTempFileName();
+        File.WriteAllText(lf, "current_state,next_state,utterance,meaning,style,action\nStart,end,LF table,,,\nend,end,Bye,,,\n");
+        using (Play play = new Play("CreateDialog.loadDialogFromFile=false", "CreateDialog.CombinedDialogcsvFile=" + lf))
+        {
+            Assert.Contains("Dialog/Start [Button] LF table", play.Output);
+        }
         string agent = Play.Table("Start,re_answer,Agent table,,,", "end,end,Bye,,,");
         string player = Play.Table("re_answer,end,Player table,,,");
         using (Play play = new Play("CreateDialog.loadDialogFromFile=false", "CreateDialog.AgentcsvFile=" + agent, "CreateDialog.PlayercsvFile=" + player))

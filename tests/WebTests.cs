@@ -90,6 +90,11 @@ public class WebTests : IDisposable
                 Assert.True(Guid.TryParse(PlayerPrefs.GetString("username"), out _));
                 Assert.Equal(url, PlayerPrefs.GetString("base_url"));
             }
+            string username = PlayerPrefs.GetString("username");
+            using (Play play = new Play("prefs=" + prefs, "platform=WebGLPlayer", "functions=" + functions, functions + ".generateID=false", functions + ".baseURL=http://127.0.0.1:" + FreePort()))
+            {
+                Assert.Equal(username, PlayerPrefs.GetString("username"));
+            }
         }
     }
 
@@ -113,6 +118,13 @@ public class WebTests : IDisposable
             play.Click("Dialog/Start");
             play.Click("Dialog/re_q/PlayerDialogue/Option");
             Assert.Contains("state::re_q,,response::Yes", PlayerPrefs.GetString("cachedResponses"));
+        }
+        string[] split = { down[0], down[1], "CreateDialog.AgentcsvFile=" + Play.Table("Start,re_q,Ready?,,,", "end,end,Bye,,,"), "CreateDialog.PlayercsvFile=" + Play.Table("re_q,end,No,,,"), down[3], down[4], down[5] };
+        using (Play play = new Play(split))
+        {
+            play.Click("Dialog/Start");
+            play.Click("Dialog/re_q/PlayerDialogue/Option");
+            Assert.Contains("state::re_q,,response::No", PlayerPrefs.GetString("cachedResponses"));
         }
         down[5] = "functions.baseURL=" + url;
         using (Play play = new Play(down))

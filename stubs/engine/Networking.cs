@@ -43,6 +43,11 @@ namespace UnityEngine
             get { return request.downloadHandler.text; }
         }
 
+        public string error
+        {
+            get { return request.error; }
+        }
+
         public void Dispose()
         {
         }
