@@ -151,7 +151,7 @@ public class AgentConversationController : MonoBehaviour
             {
                 currentClip = dlHandler.audioClip;
                 audio_source.clip = currentClip;
-                cliploaded = true;
+                cliploaded = currentClip != null;
                 ready_to_play = true; // this enables the start of playback in the update function
 
                 if(currentClip == null)
@@ -164,5 +164,6 @@ public class AgentConversationController : MonoBehaviour
                 Debug.Log("The download process is not completely finished.");
             }
         }
+        webRequest.Dispose();
     }
 }
