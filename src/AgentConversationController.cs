@@ -114,7 +114,7 @@ public class AgentConversationController : MonoBehaviour
             // create dialog specific subdirectory
             var dialogPath = PlayerPrefs.GetString("dialogpath");
             string[] dlg_path_split = dialogPath.Split('/');
-            string[] dlg_split = dlg_path_split[1].Split('.');
+            string[] dlg_split = dlg_path_split[dlg_path_split.Length - 1].Split('.');
             dialogName = dlg_split[0];
             speech_component.FileName = @"_generatedAudio/"+dialogName+ "/" + this.transform.name;
 

@@ -47,6 +47,12 @@ public class AudioTests
             Assert.DoesNotContain("plays", play.Do("wait 1.5"));
             Assert.False(File.Exists("_generatedAudio/t/Start.wav") || File.Exists("_generatedAudio/t/end.wav"));
         }
+        string table = Play.Table("Start,a1,Hello,,,", "a1,end,Table set in the scene,,,", "end,end,Bye,,,");
+        using (Play play = new Play("CreateDialog.loadDialogFromFile=false", "CreateDialog.CombinedDialogcsvFile=" + table, "CreateDialog.useTextToSpeech=true"))
+        {
+            play.Click("Dialog/Start");
+            Assert.Contains("Dialog/end [Button] Bye", play.Do("wait 4"));
+        }
     }
 
     [Fact]
