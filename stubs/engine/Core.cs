@@ -270,7 +270,6 @@ namespace UnityEngine
 
     public enum ForceMode
     {
-        Force,
         Acceleration
     }
 
